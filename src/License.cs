@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Management;
 using System.Security.Cryptography;
-using GeneticAlgorithm;
 
 
 namespace LociScan_C

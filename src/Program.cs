@@ -1,4 +1,3 @@
-using GeneticAlgorithm;
 
 
 namespace LociScan_C
