@@ -527,7 +527,7 @@ namespace LociScan_C
 
         private byte SNPTypeStringToByteByPN(string mstrType)
         {
-            byte btemp = 0;
+            byte btemp = 1;
             // The DeleteHeterozygous branch maps every heterozygous call to the missing code 1.
             // Its flag is never read from the setting file, so it keeps its default of false.
             if (m_Setting.DeleteHeterozygous)
@@ -1855,10 +1855,9 @@ namespace LociScan_C
                 for (int index = 0; index < mElementIndexs.Length; index++)
                 {
                     LociInfo lci = m_GVLociInfoList[i].LociInfo[mElementIndexs[index]];
-                    // The sample's genotype profile over the set is the concatenated decimal
-                    // codes. Codes are not delimited, so two different code sequences can produce
-                    // the same string and be counted as one profile.
-                    strTemp += lci.bType.ToString();
+                    // The sample's genotype profile over the set joins the SNP codes, or the SSR
+                    // calls, each followed by a delimiter so that no two sequences give one string.
+                    strTemp += (m_Setting.MarkerType == 0x2 ? lci.bType.ToString() : lci.strType) + ",";
                 }
                 strTempList[i] = strTemp;
             }
@@ -2889,23 +2888,21 @@ namespace LociScan_C
                     {
                         m_ThresholdLociCount = Convert.ToInt32(Math.Round(iLength * m_Setting.ThresholdLociRate, MidpointRounding.AwayFromZero));
                     }
-                    // Here the fitness codes are numbered from 0, unlike GA and EA, where 1 is
-                    // R-VDP. Only this switch decides which score a checked set gets.
                     switch (m_Setting.FitnessFunction)
                     {
-                        case 0:
+                        case 1:
                             lcitemp.VDP = RVDPForLC(LCArray, i);
                             break;
-                        case 1:
+                        case 2:
                             lcitemp.VDP = CVDPForGA(LCArray);
                             break;
-                        case 2:
+                        case 3:
                             lcitemp.VDP = PVDPForGA(LCArray);
                             break;
-                        case 3:
+                        case 4:
                             lcitemp.VDP = TDPForGA(LCArray);
                             break;
-                        case 4:
+                        case 8:
                             lcitemp.VDP = OVDPForLC(LCArray, i);
                             break;
                     }
@@ -2982,12 +2979,12 @@ namespace LociScan_C
             int iTemp = 0;
             string strTime = System.DateTime.Now.ToString("yyyyMMdd_HHmmss");
             //输出结果路径
-            string strMessage = string.Format("\\{0}_{1}_{2}.csv", m_OperationName, fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf(".")), strTime);
+            string strMessage = string.Format("{0}_{1}_{2}.csv", m_OperationName, fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf(".")), strTime);
             string strFile = m_Setting.OutputPath + strMessage;
             while (System.IO.File.Exists(strFile))
             {
                 iTemp++;
-                strMessage = string.Format("\\{0}_{1}_{2}_{3}.csv", m_OperationName, fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf(".")), strTime, iTemp);
+                strMessage = string.Format("{0}_{1}_{2}_{3}.csv", m_OperationName, fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf(".")), strTime, iTemp);
                 strFile = m_Setting.OutputPath + strMessage;
             }
             System.IO.StreamWriter writer = new System.IO.StreamWriter(strFile);
