@@ -516,6 +516,7 @@ namespace LociScan_C
                     Console.WriteLine("Input Setting 1 Error!");
                     flag = false;
                 }
+                reader.Close();
             }
             else
             {
@@ -643,11 +644,12 @@ namespace LociScan_C
             int iCount = 0;
             string message = "";
             string temp = "";
+            System.IO.StreamReader reader = null;
             try
             {
                 if (System.IO.File.Exists(m_Setting.DataFilePath))
                 {
-                    System.IO.StreamReader reader = new System.IO.StreamReader(m_Setting.DataFilePath, Encoding.Default);
+                    reader = new System.IO.StreamReader(m_Setting.DataFilePath, Encoding.Default);
                     string strData;
                     this.m_GVLociInfoList = new List<DataInfo>();
                     this.m_LociSummary = new List<LociSummaryInfo>();
@@ -697,9 +699,9 @@ namespace LociScan_C
                                         else
                                         {
                                             ltemp.strType = temp;
-                                            // Codes above 12 count as heterozygous for the
+                                            // Codes above 13 count as heterozygous for the
                                             // per-sample HybridTypeCount.
-                                            if (ltemp.bType > 12)
+                                            if (ltemp.bType > 13)
                                             {
                                                 dInfo.HybridTypeCount++;
                                             }
@@ -810,7 +812,7 @@ namespace LociScan_C
                                         else
                                         {
                                             ltemp.strType = temp;
-                                            if (ltemp.bType > 12)
+                                            if (ltemp.bType > 13)
                                             {
                                                 m_GVLociInfoList[iInner - 1].HybridTypeCount++;
                                             }
@@ -905,6 +907,10 @@ namespace LociScan_C
             {
                 string strError = string.Format("Reading file error, please contract author！{0}", message);
                 Console.WriteLine(strError);
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 flag = false;
             }
             return flag;
@@ -1111,7 +1117,7 @@ namespace LociScan_C
                 {
                     LociSummaryInfo lctemp = m_LociSummary[i];
                     // At most three genotype buckets are kept per SNP locus. Slot 1 holds the
-                    // first heterozygous code seen (values above 12), and slots 0 and 2 hold the
+                    // first heterozygous code seen (values above 13), and slots 0 and 2 hold the
                     // first two homozygous codes. Any further distinct code is not counted in any
                     // slot.
                     LociTypeInfo[] lti = new LociTypeInfo[3];
@@ -1124,9 +1130,9 @@ namespace LociScan_C
                             iEmptyLoci++;
                             continue;
                         }
-                        // Codes above 12 are treated as heterozygous throughout this class, which
+                        // Codes above 13 are treated as heterozygous throughout this class, which
                         // matches the HybridTypeCount rule used while reading.
-                        if (bLociType > 12)
+                        if (bLociType > 13)
                         {
                             if (lti[1].Type == 0)
                             {
@@ -1303,13 +1309,13 @@ namespace LociScan_C
                                         int i1 = Math.Abs(m_GVLociInfoList_iType_0 - m_GVLociInfoList_iTYpe_0);
                                         int i2 = Math.Abs(m_GVLociInfoList_iType_1 - m_GVLociInfoList_iType_1_1);
                                         // The cross differences i3 and i4 compare allele 0 of one
-                                        // sample with allele 1 of the other. Together with i1 and
-                                        // i2, this means any allele pairing that differs by more
-                                        // than DiffGBCount counts as a difference.
+                                        // sample with allele 1 of the other. The calls differ only
+                                        // when both pairings, straight and crossed, have an allele
+                                        // that differs by more than DiffGBCount.
                                         int i3 = Math.Abs(m_GVLociInfoList_iType_0 - m_GVLociInfoList_iType_1_1);
                                         int i4 = Math.Abs(m_GVLociInfoList_iType_1 - m_GVLociInfoList_iTYpe_0);
                                         //差异的值大于设置值则认为有差异
-                                        if (i1 > m_Setting.DiffGBCount || i2 > m_Setting.DiffGBCount || i3 > m_Setting.DiffGBCount || i4 > m_Setting.DiffGBCount)
+                                        if ((i1 > m_Setting.DiffGBCount || i2 > m_Setting.DiffGBCount) && (i3 > m_Setting.DiffGBCount || i4 > m_Setting.DiffGBCount))
                                         {
                                             // The slot is the local offset inside this group, k
                                             // minus the group's starting locus.
@@ -2902,6 +2908,15 @@ namespace LociScan_C
                         case 4:
                             lcitemp.VDP = TDPForGA(LCArray);
                             break;
+                        case 5:
+                            lcitemp.VDP = RVDPinvForGA(LCArray);
+                            break;
+                        case 6:
+                            lcitemp.VDP = CVDPinvForGA(LCArray);
+                            break;
+                        case 7:
+                            lcitemp.VDP = TDPinvForGA(LCArray);
+                            break;
                         case 8:
                             lcitemp.VDP = OVDPForLC(LCArray, i);
                             break;
@@ -2947,16 +2962,17 @@ namespace LociScan_C
                         }
                         else if (strType != strTemp)
                         {
-                            // For SSR, a different string is not enough. The alleles must differ
-                            // by more than DiffGBCount in at least one pairing. For SNP, any
-                            // different code string counts as variation.
+                            // For SSR, a different string is not enough. Both allele pairings,
+                            // straight and crossed, must have an allele that differs by more
+                            // than DiffGBCount. For SNP, any different code string counts as
+                            // variation.
                             if (m_Setting.MarkerType == 1)
                             {
                                 int dif11 = Math.Abs(iType[0] - ltemp.iType[0]);
                                 int dif12 = Math.Abs(iType[1] - ltemp.iType[1]);
                                 int dif21 = Math.Abs(iType[0] - ltemp.iType[1]);
                                 int dif22 = Math.Abs(iType[1] - ltemp.iType[0]);
-                                if (dif11 > m_Setting.DiffGBCount || dif12 > m_Setting.DiffGBCount || dif21 > m_Setting.DiffGBCount || dif22 > m_Setting.DiffGBCount)
+                                if ((dif11 > m_Setting.DiffGBCount || dif12 > m_Setting.DiffGBCount) && (dif21 > m_Setting.DiffGBCount || dif22 > m_Setting.DiffGBCount))
                                 {
                                     lctemp.Mutation = true;
                                     //break循环
@@ -3155,7 +3171,7 @@ namespace LociScan_C
                                         // target size, each zero-padded to 3 digits. For example,
                                         // cycle 0 with 5 loci gives R000G005.
                                         string temp = string.Format("R{0}G{1}", iExternal.ToString("D3"), m_Setting.FixGenomeSize.ToString("D3"));
-                                        flag = GAAnalysis(temp);
+                                        flag &= GAAnalysis(temp);
                                     }
                                     //从起始入选位点个数迭代到终止入选位点个数
                                     else if (m_Setting.NTLMethod == 2)
@@ -3176,7 +3192,7 @@ namespace LociScan_C
                                             // it, and after the loop it holds the batch end value.
                                             m_Setting.FixGenomeSize = iInner2;
                                             string temp = string.Format("R{0}G{1}", iExternal.ToString("D3"), iInner2.ToString("D3"));
-                                            flag = GAAnalysis(temp);
+                                            flag &= GAAnalysis(temp);
                                         }
                                     }
                                     break;
@@ -3191,7 +3207,7 @@ namespace LociScan_C
                                             return;
                                         }
                                         string temp = string.Format("R{0}G{1}", iExternal.ToString("D3"), m_Setting.FixGenomeSize.ToString("D3"));
-                                        flag = EAAnalysis(temp);
+                                        flag &= EAAnalysis(temp);
                                     }
                                     //从起始入选位点个数迭代到终止入选位点个数
                                     else if (m_Setting.NTLMethod == 2)
@@ -3206,7 +3222,7 @@ namespace LociScan_C
                                             }
                                             m_Setting.FixGenomeSize = iInner2;
                                             string temp = string.Format("R{0}G{1}", iExternal.ToString("D3"), iInner2.ToString("D3"));
-                                            flag = EAAnalysis(temp);
+                                            flag &= EAAnalysis(temp);
                                         }
                                     }
                                     break;

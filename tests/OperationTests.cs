@@ -12,6 +12,7 @@ namespace LociScan_C.Tests
         [InlineData("1", "R-VDP", "c,0.75,S4")]
         [InlineData("2", "C-VDP", "c,0.8333333333333334")]
         [InlineData("8", "O-VDP", "c,0.5,S2,S4")]
+        [InlineData("5", "R-VDP-reciprocal", "c,1.3333333333333333")]
         public void LociCheckScoresEachNamedSet(string strFitness, string strLabel, string strSetC)
         {
             Run(c_Data, "a,L1\na,L2\nb,L1,Lx\nc,L2\n", (1, "2"), (17, strFitness));
@@ -25,6 +26,15 @@ namespace LociScan_C.Tests
             Run("Sample,L1,L2,L3\nS1,AA,CC,GG\nS2,AA,CC,NN\nS3,AG,CC,GG\n", "x,L1,L3\n", (1, "2"));
 
             Assert.Equal(new[] { "x,0.6666666666666666,S2" }, Result("LociCheck_R-VDP_data_*.csv"));
+        }
+
+        [Fact]
+        public void SsrCallsWithinToleranceAreAlike()
+        {
+            // S1 and S2 differ by 1 at one allele, within DiffGBCount 1.
+            Run("Locus,S1,S2,S3\nM1,100/110,101/110,120/130\n", "s,M1\n", (1, "2"), (2, "1"), (3, "1"));
+
+            Assert.Equal(new[] { "s,0.6666666666666666,S2" }, Result("LociCheck_R-VDP_data_*.csv"));
         }
 
         [Theory]
