@@ -528,7 +528,7 @@ namespace LociScan_C
 
         private byte SNPTypeStringToByteByPN(string mstrType)
         {
-            byte btemp = 1;
+            byte btemp = c_2Null;
             // The DeleteHeterozygous branch maps every heterozygous call to the missing code 1.
             // Its flag is never read from the setting file, so it keeps its default of false.
             if (m_Setting.DeleteHeterozygous)
@@ -554,22 +554,22 @@ namespace LociScan_C
                     case "TG":
                         // Code 1 means missing everywhere in this class. It is also the default
                         // for any string not listed, so unknown calls count as missing.
-                        btemp = 1;
+                        btemp = c_2Null;
                         break;
                     case "AA":
-                        btemp = 0x3;
+                        btemp = c_AA;
                         break;
                     case "CC":
-                        btemp = 0x5;
+                        btemp = c_CC;
                         break;
                     case "GG":
-                        btemp = 0x7;
+                        btemp = c_GG;
                         break;
                     case "TT":
-                        btemp = 0xB;
+                        btemp = c_TT;
                         break;
                     case "BB":
-                        btemp = 0xA9;
+                        btemp = c_BB2;
                         break;
                 }
             }
@@ -582,50 +582,50 @@ namespace LociScan_C
                     case "??":
                     case "--":
                     case "---":
-                        btemp = 1;
+                        btemp = c_2Null;
                         break;
                     case "AA":
-                        btemp = 0x3;
+                        btemp = c_AA;
                         break;
                     case "AC":
                     case "CA":
-                        btemp = 0xF;
+                        btemp = c_AC;
                         break;
                     case "AG":
                     case "GA":
-                        btemp = 0x15;
+                        btemp = c_AG;
                         break;
                     case "AT":
                     case "TA":
-                        btemp = 0x21;
+                        btemp = c_AT;
                         break;
                     case "CC":
-                        btemp = 0x5;
+                        btemp = c_CC;
                         break;
                     case "CG":
                     case "GC":
-                        btemp = 0x23;
+                        btemp = c_CG;
                         break;
                     case "CT":
                     case "TC":
-                        btemp = 0x37;
+                        btemp = c_CT;
                         break;
                     case "GG":
-                        btemp = 0x7;
+                        btemp = c_GG;
                         break;
                     case "GT":
                     case "TG":
-                        btemp = 0x4D;
+                        btemp = c_GT;
                         break;
                     case "TT":
-                        btemp = 0xB;
+                        btemp = c_TT;
                         break;
                     case "BB":
-                        btemp = 0xD;
+                        btemp = c_BB;
                         break;
                     case "AB":
                     case "BA":
-                        btemp = 0x27;
+                        btemp = c_AB;
                         break;
                 }
             }
@@ -691,7 +691,7 @@ namespace LociScan_C
                                         ltemp.Name = strVLociNameData[iInner];
                                         temp = sarrayData[iInner].ToString();
                                         ltemp.bType = SNPTypeStringToByteByPN(temp);
-                                        if (ltemp.bType == 0x1)
+                                        if (ltemp.bType == c_2Null)
                                         {
                                             ltemp.strType = "--";
                                             dInfo.NullTypeCount++;
@@ -701,7 +701,7 @@ namespace LociScan_C
                                             ltemp.strType = temp;
                                             // Codes above 13 count as heterozygous for the
                                             // per-sample HybridTypeCount.
-                                            if (ltemp.bType > 13)
+                                            if (ltemp.bType > c_BB)
                                             {
                                                 dInfo.HybridTypeCount++;
                                             }
@@ -801,7 +801,7 @@ namespace LociScan_C
                                         ltemp.Name = sarrayData[0].Trim();
                                         temp = sarrayData[iInner].ToString();
                                         ltemp.bType = SNPTypeStringToByteByPN(temp);
-                                        if (ltemp.bType == 0x1)
+                                        if (ltemp.bType == c_2Null)
                                         {
                                             ltemp.strType = "--";
                                             // In this layout, column iInner holds sample iInner-1.
@@ -812,7 +812,7 @@ namespace LociScan_C
                                         else
                                         {
                                             ltemp.strType = temp;
-                                            if (ltemp.bType > 13)
+                                            if (ltemp.bType > c_BB)
                                             {
                                                 m_GVLociInfoList[iInner - 1].HybridTypeCount++;
                                             }
@@ -1125,14 +1125,14 @@ namespace LociScan_C
                     for (int j = 0; j < iRow; j++)
                     {
                         byte bLociType = m_GVLociInfoList[j].LociInfo[i].bType;
-                        if (bLociType == 1)
+                        if (bLociType == c_2Null)
                         {
                             iEmptyLoci++;
                             continue;
                         }
                         // Codes above 13 are treated as heterozygous throughout this class, which
                         // matches the HybridTypeCount rule used while reading.
-                        if (bLociType > 13)
+                        if (bLociType > c_BB)
                         {
                             if (lti[1].Type == 0)
                             {
@@ -1377,7 +1377,7 @@ namespace LociScan_C
                                     // A locus counts as a difference only when both samples have a
                                     // non-missing code (1 is the missing code) and the codes
                                     // differ.
-                                    if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                                    if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                                     {
                                         iTemp++;
                                         // The pair loop stops early once the threshold is reached,
@@ -1516,7 +1516,7 @@ namespace LociScan_C
                                 {
                                     byte bLociI = m_SNPbytTypeForLC[i, mElementIndexs[index]];
                                     byte bLociJ = m_SNPbytTypeForLC[j, mElementIndexs[index]];
-                                    if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                                    if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                                     {
                                         iTemp++;
                                         if (iTemp >= m_ThresholdLociCount)
@@ -1637,7 +1637,7 @@ namespace LociScan_C
                         {
                             byte bLociI = m_SNPbytTypeForLC[i, mElementIndexs[index]];
                             byte bLociJ = m_SNPbytTypeForLC[j, mElementIndexs[index]];
-                            if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                            if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                             {
                                 iTemp++;
                             }
@@ -1720,7 +1720,7 @@ namespace LociScan_C
                         {
                             byte bLociI = m_SNPbytTypeForLC[i, mElementIndexs[index]];
                             byte bLociJ = m_SNPbytTypeForLC[j, mElementIndexs[index]];
-                            if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                            if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                             {
                                 iTemp++;
                             }
@@ -1999,7 +1999,7 @@ namespace LociScan_C
                                 {
                                     byte bLociI = m_SNPbytTypeForLC[i, mElementIndexs[index]];
                                     byte bLociJ = m_SNPbytTypeForLC[j, mElementIndexs[index]];
-                                    if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                                    if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                                     {
                                         iTemp++;
                                         if (iTemp >= m_ThresholdLociCount)
@@ -2622,7 +2622,7 @@ namespace LociScan_C
                                 {
                                     byte bLociI = m_SNPbytTypeForLC[i, mElementIndexs[index]];
                                     byte bLociJ = m_SNPbytTypeForLC[j, mElementIndexs[index]];
-                                    if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                                    if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                                     {
                                         iTemp++;
                                         if (iTemp >= m_ThresholdLociCount)
@@ -2748,7 +2748,7 @@ namespace LociScan_C
                                 {
                                     byte bLociI = this.m_SNPbytTypeForLC[i, mElementIndexs[index]];
                                     byte bLociJ = this.m_SNPbytTypeForLC[j, mElementIndexs[index]];
-                                    if ((bLociI != bLociJ) && (bLociI != 0x1) && (bLociJ != 0x1))
+                                    if ((bLociI != bLociJ) && (bLociI != c_2Null) && (bLociJ != c_2Null))
                                     {
                                         iTemp++;
                                         if (iTemp >= this.m_ThresholdLociCount)
