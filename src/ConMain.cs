@@ -1168,12 +1168,12 @@ namespace LociScan_C
                         }
                     }
 
-                    double _dCount = iRow - iEmptyLoci;
+                    double dCount = iRow - iEmptyLoci;
                     lctemp.MissingRate = Convert.ToDouble(iEmptyLoci) / iRow;
                     // Same diversity formula as the SSR path, applied to the three bucket counts.
                     // For example, with 10 non-missing samples split 5/3/2, DP = 1 - (25+9+4)/100
                     // = 0.62.
-                    lctemp.DP = 1d - (1d * lti[0].Count * (lti[0].Count) + 1d * lti[1].Count * (lti[1].Count) + 1d * lti[2].Count * (lti[2].Count)) / (_dCount * _dCount);
+                    lctemp.DP = 1d - (1d * lti[0].Count * (lti[0].Count) + 1d * lti[1].Count * (lti[1].Count) + 1d * lti[2].Count * (lti[2].Count)) / (dCount * dCount);
                 }
                 return true;
             }
@@ -1295,25 +1295,25 @@ namespace LociScan_C
                                      *      ...
                                      *      (item)iType[0] = 方便整数判断的碱基重复次数
                                      */
-                                    int m_GVLociInfoList_iType_0 = m_GVLociInfoList[i].LociInfo[k].iType[0];
-                                    int m_GVLociInfoList_iTYpe_0 = m_GVLociInfoList[j].LociInfo[k].iType[0];
-                                    int m_GVLociInfoList_iType_1 = m_GVLociInfoList[i].LociInfo[k].iType[1];
-                                    int m_GVLociInfoList_iType_1_1 = m_GVLociInfoList[j].LociInfo[k].iType[1];
+                                    int iAlleleI0 = m_GVLociInfoList[i].LociInfo[k].iType[0];
+                                    int iAlleleJ0 = m_GVLociInfoList[j].LociInfo[k].iType[0];
+                                    int iAlleleI1 = m_GVLociInfoList[i].LociInfo[k].iType[1];
+                                    int iAlleleJ1 = m_GVLociInfoList[j].LociInfo[k].iType[1];
                                     //两个品种在该位点的分型不同且均非缺失
                                     if (m_GVLociInfoList[i].LociInfo[k].strType != m_GVLociInfoList[j].LociInfo[k].strType
-                                        && m_GVLociInfoList_iType_0 != 0
-                                        && m_GVLociInfoList_iType_1 != 0
-                                        && m_GVLociInfoList_iTYpe_0 != 0
-                                        && m_GVLociInfoList_iType_1_1 != 0)
+                                        && iAlleleI0 != 0
+                                        && iAlleleI1 != 0
+                                        && iAlleleJ0 != 0
+                                        && iAlleleJ1 != 0)
                                     {
-                                        int i1 = Math.Abs(m_GVLociInfoList_iType_0 - m_GVLociInfoList_iTYpe_0);
-                                        int i2 = Math.Abs(m_GVLociInfoList_iType_1 - m_GVLociInfoList_iType_1_1);
+                                        int i1 = Math.Abs(iAlleleI0 - iAlleleJ0);
+                                        int i2 = Math.Abs(iAlleleI1 - iAlleleJ1);
                                         // The cross differences i3 and i4 compare allele 0 of one
                                         // sample with allele 1 of the other. The calls differ only
                                         // when both pairings, straight and crossed, have an allele
                                         // that differs by more than DiffGBCount.
-                                        int i3 = Math.Abs(m_GVLociInfoList_iType_0 - m_GVLociInfoList_iType_1_1);
-                                        int i4 = Math.Abs(m_GVLociInfoList_iType_1 - m_GVLociInfoList_iTYpe_0);
+                                        int i3 = Math.Abs(iAlleleI0 - iAlleleJ1);
+                                        int i4 = Math.Abs(iAlleleI1 - iAlleleJ0);
                                         //差异的值大于设置值则认为有差异
                                         if ((i1 > m_Setting.DiffGBCount || i2 > m_Setting.DiffGBCount) && (i3 > m_Setting.DiffGBCount || i4 > m_Setting.DiffGBCount))
                                         {
@@ -3238,12 +3238,12 @@ namespace LociScan_C
                                     strMessage = string.Format("{0}_{1}_{2}_{3}_{4}_{5}.csv", m_OperationName, "Merge", FF(m_Setting.FitnessFunction), fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf(".")), strTime, iTemp);
                                     strFile = m_Setting.OutputPath + strMessage;
                                 }
-                                System.IO.StreamWriter wStopWatch = new System.IO.StreamWriter(strFile);
+                                System.IO.StreamWriter writer = new System.IO.StreamWriter(strFile);
                                 for (int i = 0; i < m_ResultList.Count; i++)
                                 {
-                                    wStopWatch.WriteLine(m_ResultList[i]);
+                                    writer.WriteLine(m_ResultList[i]);
                                 }
-                                wStopWatch.Close();
+                                writer.Close();
                             }
                         }
                         break;
