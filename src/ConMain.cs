@@ -169,7 +169,7 @@ namespace LociScan_C
         private static string m_OperationName;
 
         /// <summary>
-        /// A list of null call strings. None of the code shown reads this field.
+        /// A list of null call strings. Nothing reads this field.
         /// </summary>
         private readonly string[] r_Null = { "", "??", "--", "---", "/", "?/?", "-/-", "./." };
 
@@ -689,7 +689,7 @@ namespace LociScan_C
                                     {
                                         LociInfo ltemp = new LociInfo();
                                         ltemp.Name = strVLociNameData[iInner];
-                                        temp = sarrayData[iInner].ToString();
+                                        temp = sarrayData[iInner];
                                         ltemp.bType = SNPTypeStringToByteByPN(temp);
                                         if (ltemp.bType == c_2Null)
                                         {
@@ -799,7 +799,7 @@ namespace LociScan_C
                                     {
                                         LociInfo ltemp = new LociInfo();
                                         ltemp.Name = sarrayData[0].Trim();
-                                        temp = sarrayData[iInner].ToString();
+                                        temp = sarrayData[iInner];
                                         ltemp.bType = SNPTypeStringToByteByPN(temp);
                                         if (ltemp.bType == c_2Null)
                                         {
@@ -934,7 +934,7 @@ namespace LociScan_C
                     while ((strData = read.ReadLine()) != null)
                     {
                         tempArray = strData.Split(new char[] { ',' });
-                        string tempLCName = tempArray[0].ToString().Trim();
+                        string tempLCName = tempArray[0].Trim();
                         // Rows with the same set name are merged into one set. Names are matched
                         // exactly after trimming, and empty cells are skipped.
                         if (m_SelectedLociIndexList.Count == 0)
@@ -946,9 +946,9 @@ namespace LociScan_C
                             lciTemp.UnIdentifySampleName = new List<string>();
                             for (int i = 1; i < tempArray.Length; i++)
                             {
-                                if (tempArray[i].ToString().Trim() != "")
+                                if (tempArray[i].Trim() != "")
                                 {
-                                    lciTemp.SelLociName.Add(tempArray[i].ToString().Trim());
+                                    lciTemp.SelLociName.Add(tempArray[i].Trim());
                                 }
                             }
                             m_SelectedLociIndexList.Add(lciTemp);
@@ -963,9 +963,9 @@ namespace LociScan_C
                                     bTemp = true;
                                     for (int iInner = 1; iInner < tempArray.Length; iInner++)
                                     {
-                                        if (tempArray[iInner].ToString().Trim() != "")
+                                        if (tempArray[iInner].Trim() != "")
                                         {
-                                            m_SelectedLociIndexList[i].SelLociName.Add(tempArray[iInner].ToString().Trim());
+                                            m_SelectedLociIndexList[i].SelLociName.Add(tempArray[iInner].Trim());
                                         }
                                     }
                                     break;
@@ -980,9 +980,9 @@ namespace LociScan_C
                                 lciTemp.UnIdentifySampleName = new List<string>();
                                 for (int i = 1; i < tempArray.Length; i++)
                                 {
-                                    if (tempArray[i].ToString().Trim() != "")
+                                    if (tempArray[i].Trim() != "")
                                     {
-                                        lciTemp.SelLociName.Add(tempArray[i].ToString().Trim());
+                                        lciTemp.SelLociName.Add(tempArray[i].Trim());
                                     }
                                 }
                                 m_SelectedLociIndexList.Add(lciTemp);
@@ -1087,7 +1087,7 @@ namespace LociScan_C
                     dCount = iRow - dEmptyCount;
                     // MissingRate is the share of all samples, missing ones included, whose call
                     // at this locus was a null sign.
-                    lctemp.MissingRate = Convert.ToDouble(dEmptyCount) / iRow;
+                    lctemp.MissingRate = dEmptyCount / iRow;
                     for (int index = 0; index < gLoci.GNameList.Count; index++)
                     {
                         // The genotype diversity is one minus the sum of squared genotype
@@ -1251,7 +1251,7 @@ namespace LociScan_C
                 // A group's bool matrix holds iDataCount*iDataCount*loci cells. The loci are split
                 // into groups so that no single matrix passes 2,000,000,000 cells. For example,
                 // 1000 samples allow floor(2e9/1e6) = 2000 loci per matrix.
-                double maxgroupCount = Math.Floor(2000000000d / (double)(iDataCount * iDataCount));
+                double maxgroupCount = Math.Floor(2000000000d / (iDataCount * iDataCount));
                 if (m_LociSummary.Count > maxgroupCount)
                 {
                     // group is the number of matrices needed. For example, 5000 loci with 2000 per
@@ -1949,8 +1949,7 @@ namespace LociScan_C
                 result *= (1 - m_LociSummary[mElementIndexs[iTemp]].DP);
                 iTemp++;
             }
-            double result1 = 1 - result;
-            return result1;
+            return 1 - result;
         }
 
         /// <summary>
@@ -1968,8 +1967,7 @@ namespace LociScan_C
                 iTemp++;
             }
             // Inverse of T-DP, used with ga.Inv.
-            double result1 = 1 / (1 - result);
-            return result1;
+            return 1 / (1 - result);
         }
 
         /// <summary>
@@ -2838,7 +2836,6 @@ namespace LociScan_C
         {
             bool bResult = true;
             int iLength;
-            int iArrayLength = m_LociSummary.Count - 1;
             for (int i = 0; i < m_SelectedLociIndexList.Count; i++)
             {
                 CheckLociInfo lcitemp = m_SelectedLociIndexList[i];
@@ -3265,7 +3262,7 @@ namespace LociScan_C
                 Console.WriteLine(message1);
                 // Exceptions from any step are reported once here, and flag decides the final
                 // message.
-                flag = false;;
+                flag = false;
             }
             string message;
             if (flag)
